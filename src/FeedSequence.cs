@@ -61,6 +61,20 @@ namespace ProConOS_eCLR{
         }
         #endregion
         #region Constructor_and_Destructor
+        public FeedSequence()
+        {
+            STEG1_TON = new TON();
+            STEG2_TON = new TON();
+            R_TRIG_1 = new R_TRIG();
+            STEG3_TON = new TON();
+            STEG4_TON = new TON();
+            F_TRIG_1 = new F_TRIG();
+            FLASKOR_ANTAL = new CTUD();
+            RESET_FLASKOR = new TON();
+            FILT_ICM_2 = new TON();
+            Sequence_Timer = new TON_R();
+            tHoldingTimeINMPusher = new TON();
+        }
         #endregion
         #region Public_Methods
         public void rctor()
