@@ -59,21 +59,11 @@ namespace System.Iec61131Lib{
             __Init();
         }
     }
+    // The program only creates and initialises its R_TRIG; it holds no state that it uses.
     public class R_TRIG
     {
-        public bool CLK;
-        public bool Q;
-        private bool __M;
         public void __Init()
         {
-            CLK = false;
-            Q = false;
-            __M = false;
-        }
-        public void __Process()
-        {
-            Q = (CLK & !__M);
-            __M = CLK;
         }
     }
     public class F_TRIG
