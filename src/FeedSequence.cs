@@ -145,16 +145,11 @@ namespace ProConOS_eCLR{
             INMATNING__133 = INMATNING__132;
             if(INMATNING__132)
             {
-                int b;
-                bool c;
-                System.Int16 d;
                 // The sum is formed in int and then narrowed to Int16, so 32767 + 1 wraps to
-                // -32768. The flag c records whether the sum was in range.
-                d = ResGlobalVars.INM_ICM_2_CONT;
-                b = 1 + d;
-                ResGlobalVars.INM_ICM_2_CONT = ((System.Int16) b);
-                c = (b <= 32767 && !(b < -32768));
-                INMATNING__133 = ((bool) c);
+                // -32768. INMATNING__133 records whether the sum was in range.
+                int sum = 1 + ResGlobalVars.INM_ICM_2_CONT;
+                ResGlobalVars.INM_ICM_2_CONT = ((System.Int16) sum);
+                INMATNING__133 = (sum <= System.Int16.MaxValue && !(sum < System.Int16.MinValue));
             }
             TEMP_BOOL = INMATNING__133;
             ResGlobalVars.INM_ICM_2_CONT_DONE = (ResGlobalVars.INM_ICM_2_CONT >= 6);
