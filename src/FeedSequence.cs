@@ -141,7 +141,7 @@ namespace ProConOS_eCLR{
             // step 1 is active are counted.
             F_TRIG_1.CLK = ((bool) ResGlobalVars.ICM_2);
             F_TRIG_1.__Process();
-            INMATNING__132 = ((bool) F_TRIG_1.Q & ResGlobalVars.INM_STEG_1);
+            INMATNING__132 = (F_TRIG_1.Q & ResGlobalVars.INM_STEG_1);
             INMATNING__133 = INMATNING__132;
             if(INMATNING__132)
             {
@@ -153,7 +153,7 @@ namespace ProConOS_eCLR{
             }
             TEMP_BOOL = INMATNING__133;
             ResGlobalVars.INM_ICM_2_CONT_DONE = (ResGlobalVars.INM_ICM_2_CONT >= 6);
-            INMATNING__147 = ((bool) !ResGlobalVars.START_AUTO | !ResGlobalVars.INM_STEG_1);
+            INMATNING__147 = (!ResGlobalVars.START_AUTO | !ResGlobalVars.INM_STEG_1);
             INMATNING__148 = INMATNING__147;
             // The edge count is cleared on any scan where auto start is off or step 1 is not
             // active. It therefore only grows during step 1.
@@ -164,7 +164,7 @@ namespace ProConOS_eCLR{
             TEMP_BOOL = INMATNING__148;
             // CTUD counts rising edges of CU, so each bottle counts once while AUTO stays true,
             // however long ICM_2 is held.
-            FLASKOR_ANTAL.CU = ((bool) ResGlobalVars.AUTO & ResGlobalVars.ICM_2);
+            FLASKOR_ANTAL.CU = (ResGlobalVars.AUTO & ResGlobalVars.ICM_2);
             // The batch counter is cleared once step 1 has been active for 50 ms. A new batch then
             // starts counting from 0 after the sequence has begun.
             RESET_FLASKOR.IN = ((bool) ResGlobalVars.INM_STEG_1);
@@ -174,7 +174,7 @@ namespace ProConOS_eCLR{
             // With PV = 6, QU turns true when CV reaches 6. That is one full batch.
             FLASKOR_ANTAL.PV = ((System.Int16) 6);
             FLASKOR_ANTAL.__Process();
-            ResGlobalVars.ANTAL_FLASKOR = ((System.Int16) FLASKOR_ANTAL.CV);
+            ResGlobalVars.ANTAL_FLASKOR = FLASKOR_ANTAL.CV;
             // This write comes after the count comparison above, so the steps below see the
             // counter's QU output.
             ResGlobalVars.INM_ICM_2_CONT_DONE = ((bool) FLASKOR_ANTAL.QU);
@@ -187,8 +187,8 @@ namespace ProConOS_eCLR{
             // Step 1 needs auto start, no summed alarm, no other sequence started, ICM_1, a full
             // batch, a filtered entry sensor and INM_STEG_STARTAD false. STEG1_TON then holds this
             // for INM_STEG_1_TIME before the step is entered.
-            STEG1_TON.IN = ((bool) ResGlobalVars.START_AUTO & !ResGlobalVars.SUMMALARM & !ResGlobalVars.KAP_STEG_STARTAD & ResGlobalVars.ICM_1 & ResGlobalVars.INM_ICM_2_CONT_DONE & ResGlobalVars.ICM_2_FILT & !(*ResGlobalVars.__R).INM_STEG_STARTAD);
-            STEG1_TON.PT = ((System.UInt32) (*ResGlobalVars.__R).INM_STEG_1_TIME);
+            STEG1_TON.IN = (ResGlobalVars.START_AUTO & !ResGlobalVars.SUMMALARM & !ResGlobalVars.KAP_STEG_STARTAD & ResGlobalVars.ICM_1 & ResGlobalVars.INM_ICM_2_CONT_DONE & ResGlobalVars.ICM_2_FILT & !(*ResGlobalVars.__R).INM_STEG_STARTAD);
+            STEG1_TON.PT = (*ResGlobalVars.__R).INM_STEG_1_TIME;
             STEG1_TON.__Process();
             __temp_2 = ((bool) STEG1_TON.Q);
             // Latching INM_STEG_STARTAD here blocks STEG1_TON's input on later scans. Step 1
@@ -207,8 +207,8 @@ namespace ProConOS_eCLR{
             }
             // The flags are evaluated top to bottom within one scan. A step set here can be read
             // by the next transition and advance again in the same scan.
-            STEG2_TON.IN = ((bool) ResGlobalVars.INM_STEG_1 & ResGlobalVars.ICM_1);
-            STEG2_TON.PT = ((System.UInt32) (*ResGlobalVars.__R).INM_STEG_2_TIME);
+            STEG2_TON.IN = (ResGlobalVars.INM_STEG_1 & ResGlobalVars.ICM_1);
+            STEG2_TON.PT = (*ResGlobalVars.__R).INM_STEG_2_TIME;
             STEG2_TON.__Process();
             __temp_3 = ((bool) STEG2_TON.Q);
             if(__temp_3)
@@ -225,7 +225,7 @@ namespace ProConOS_eCLR{
             }
             // Step 2 moves to step 3 without a timer, once OCM_1 and IB_1 are off and neither UTM
             // nor FYLL sequence is started.
-            __temp_4 = ((bool) ResGlobalVars.INM_STEG_2 & !ResGlobalVars.OCM_1 & !ResGlobalVars.IB_1 & !ResGlobalVars.UTM_STEG_STARTAD & !ResGlobalVars.FYLL_STEG_STARTAD);
+            __temp_4 = (ResGlobalVars.INM_STEG_2 & !ResGlobalVars.OCM_1 & !ResGlobalVars.IB_1 & !ResGlobalVars.UTM_STEG_STARTAD & !ResGlobalVars.FYLL_STEG_STARTAD);
             if(__temp_4)
             {
                 ResGlobalVars.INM_STEG_3 = ((bool) true);
@@ -239,18 +239,18 @@ namespace ProConOS_eCLR{
             {
                 ResGlobalVars.INM_STEG_NR = ((System.Int16) 3);
             }
-            STEG3_TON.PT = ((System.UInt32) (*ResGlobalVars.__R).INM_STEG_3_TIME);
+            STEG3_TON.PT = (*ResGlobalVars.__R).INM_STEG_3_TIME;
             STEG3_TON.__Process();
             // Sequence_Timer runs only while step 3 is active.
             Sequence_Timer.IN = ((bool) ResGlobalVars.INM_STEG_3);
-            Sequence_Timer.PT = ((System.UInt32) ResGlobalVars.tSeqTimerTime);
+            Sequence_Timer.PT = ResGlobalVars.tSeqTimerTime;
             Sequence_Timer.__Process();
             INMATNING__345 = ((bool) ResGlobalVars.INM_STEG_3);
             // The pusher hold timer needs step 3, IB_1 and INM_STEG_STARTAD all true for
             // INM_STEG_4_TIME.
-            __temp_5 = ((bool) ResGlobalVars.IB_1 & (*ResGlobalVars.__R).INM_STEG_STARTAD);
-            tHoldingTimeINMPusher.IN = ((bool) INMATNING__345 & __temp_5);
-            tHoldingTimeINMPusher.PT = ((System.UInt32) (*ResGlobalVars.__R).INM_STEG_4_TIME);
+            __temp_5 = (ResGlobalVars.IB_1 & (*ResGlobalVars.__R).INM_STEG_STARTAD);
+            tHoldingTimeINMPusher.IN = (INMATNING__345 & __temp_5);
+            tHoldingTimeINMPusher.PT = (*ResGlobalVars.__R).INM_STEG_4_TIME;
             tHoldingTimeINMPusher.__Process();
             __temp_6 = ((bool) tHoldingTimeINMPusher.Q);
             if(__temp_6)
@@ -267,7 +267,7 @@ namespace ProConOS_eCLR{
             }
             // A second path into step 4 runs when OP_1, IB_1 and NOLL are all true during step 3.
             // It skips the hold time.
-            __temp_7 = ((bool) ResGlobalVars.INM_STEG_3 & ResGlobalVars.OP_1 & ResGlobalVars.IB_1 & ResGlobalVars.NOLL);
+            __temp_7 = (ResGlobalVars.INM_STEG_3 & ResGlobalVars.OP_1 & ResGlobalVars.IB_1 & ResGlobalVars.NOLL);
             if(__temp_7)
             {
                 ResGlobalVars.INM_STEG_4 = ((bool) true);
@@ -283,7 +283,7 @@ namespace ProConOS_eCLR{
             }
             // Step 4 ends only once INP_1 is true and the batch counter no longer shows a full
             // batch. Clearing INM_STEG_STARTAD then lets step 1 start the next cycle.
-            __temp_8 = ((bool) ResGlobalVars.INM_STEG_4 & ResGlobalVars.INP_1 & !ResGlobalVars.INM_ICM_2_CONT_DONE);
+            __temp_8 = (ResGlobalVars.INM_STEG_4 & ResGlobalVars.INP_1 & !ResGlobalVars.INM_ICM_2_CONT_DONE);
             if(__temp_8)
             {
                 ResGlobalVars.INM_STEG_4 = ((bool) false);
